@@ -35,7 +35,7 @@ namespace cn.bmob.io
 
 	public class BmobQuery
 	{
-		public Dictionary<string, object> where = new Dictionary<string, object>();
+		Dictionary<string, object> where = new Dictionary<string, object>();
 
 		public void WhereEqualTo(string key, object value)
 		{
