@@ -63,15 +63,17 @@ public static class Program
 				continue;
 			int equal = line.IndexOf('=');
 			Transform child = ccdk.transform.Find(equal > 0 ? line.Substring(0, equal) : line);
+			InputField field = child == null ? null : child.GetComponent<InputField>();
+			Button button = child == null ? null : child.GetComponent<Button>();
 			MethodInfo method = typeof(CCDK).GetMethod(line, BindingFlags.Instance | BindingFlags.Public, Type.EmptyTypes);
 			try
 			{
-				if (child != null && equal > 0 && child.GetComponent<InputField>() != null)
-					child.GetComponent<InputField>().text = line.Substring(equal + 1);
-				else if (child != null && child.GetComponent<Button>() != null)
-					child.GetComponent<Button>().onClick.Invoke();
-				else if (child != null && child.GetComponent<InputField>() != null)
-					Console.WriteLine(line + ": " + child.GetComponent<InputField>().text);
+				if (field != null && equal > 0)
+					field.text = line.Substring(equal + 1);
+				else if (button != null)
+					button.onClick.Invoke();
+				else if (field != null)
+					Console.WriteLine(line + ": " + field.text);
 				else if (method != null && method.DeclaringType == typeof(CCDK))
 					method.Invoke(ccdk, null);
 				else

@@ -1,8 +1,6 @@
 // Bmob 云服务及其 Unity SDK 的简易替身，并非 Bmob 本身：账号与用户数据只存在内存里，由宿主开通账号
 using System;
 using System.Collections.Generic;
-using System.Text.Encodings.Web;
-using System.Text.Json;
 using UnityEngine;
 using cn.bmob.exception;
 using cn.bmob.io;
@@ -57,7 +55,6 @@ namespace cn.bmob.api
 		}
 
 		static Dictionary<string, Account> accounts = new Dictionary<string, Account>();
-		static JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
 		/**
 		 * 开通（或重开）账号，如同服务的主人在后台所做
@@ -67,7 +64,7 @@ namespace cn.bmob.api
 			accounts[username] = new Account { password = password };
 		}
 
-		public void Login<T>(string username, string password, BmobCallback<T> callback) where T : BmobUser
+		public void Login<T>(string username, string password, BmobCallback<T> callback) where T : BmobUser, new()
 		{
 			Account account;
 			if (!accounts.TryGetValue(username, out account) || account.password != password)
@@ -76,7 +73,7 @@ namespace cn.bmob.api
 				return;
 			}
 			account.sessionToken = Guid.NewGuid().ToString("N");
-			T user = JsonSerializer.Deserialize<T>(account.data, options);
+			T user = new T();
 			user.objectId = account.objectId;
 			user.sessionToken = account.sessionToken;
 			callback(user, null);
@@ -89,7 +86,7 @@ namespace cn.bmob.api
 				Account account = pair.Value;
 				if (account.objectId == objectId && account.sessionToken != null && account.sessionToken == sessionToken)
 				{
-					account.data = JsonSerializer.Serialize(user, user.GetType(), options);
+					account.data = JsonUtility.ToJson(user);
 					Debug.Log("Bmob " + pair.Key + " 已保存: " + account.data);
 					callback(user, null);
 					return;
