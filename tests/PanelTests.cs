@@ -186,6 +186,7 @@ public class PanelTests : IDisposable
 
 	[Theory]
 	[InlineData("50", "28")]//1.1：27.5
+	[InlineData("100", "61")]//1.2：60
 	[InlineData("151", "91")]//1.2：90.6
 	[InlineData("301", "196")]//1.3：195.65
 	[InlineData("501", "376")]//1.5：375.75
@@ -194,6 +195,7 @@ public class PanelTests : IDisposable
 	[InlineData("2001", "1901")]//1.9：1900.95
 	[InlineData("2501", "2502")]//2.0：2501
 	[InlineData("5500", "6078")]//2.07+2*0.07：6077.5
+	[InlineData("100000", "443000")]//2.07+97*0.07：442999.97
 	public void CountOf6001339FollowsTheRateBands(string rmb, string count)
 	{
 		AddCDK("123456", rmb);
@@ -214,12 +216,19 @@ public class PanelTests : IDisposable
 		Assert.Equal("5", second.Element("VIP").Value);
 		Assert.Equal("6001486-1+6001487-1+6001362-151+6001339-131", second.Element("Reward").Value);
 		Assert.Equal("1234561VIP5151", second.Element("CDK").Value);
+
+		//再充 0 元：奖励为空，列表照样上传
+		AddCDK("123456", "0");
+		Assert.Equal("", Records()[2].Element("Reward").Value);
+		Assert.Equal(3, Uploaded().Length);
 	}
 
 	[Theory]
 	[InlineData("20", "1", "0", null)]
+	[InlineData("30", "1", "0", "6001350-1")]
 	[InlineData("90", "1", "0", "6001350-1")]
 	[InlineData("50", "0", "1", null)]
+	[InlineData("60", "0", "1", "6001351-1")]
 	[InlineData("150", "0", "1", "6001351-1")]
 	public void CardsAreGivenOnlyFrom30And60RMB(string rmb, string gold, string gem, string card)
 	{
@@ -231,7 +240,7 @@ public class PanelTests : IDisposable
 		if (card == null)
 			Assert.DoesNotMatch("600135[01]", reward);
 		else
-			Assert.EndsWith("+" + card, reward);
+			Assert.Matches("\\+6001362-[0-9]+\\+6001339-[0-9]+\\+" + card + "$", reward);
 	}
 
 	[Theory]

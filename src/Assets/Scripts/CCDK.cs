@@ -121,6 +121,7 @@ public class CCDK : MonoBehaviour {
 		if (person.rate == 0) person.rate = 1;
 
 		person.vipscore = person.rmb * 100 * person.rate;
+		int paid = person.rmb;//扣除金卡、钻卡前的充值
 		int count = AddYB(person);
 		bool isreward = false;
 		for (int i = oldvip; i <= person.vip; i++)
@@ -132,20 +133,20 @@ public class CCDK : MonoBehaviour {
 		}
 
 
-		if (person.rmb > 0)
+		if (paid > 0 && person.rmb >= 0)
 		{
 			if(isreward && reward[reward.Length-1]!='+')
 				reward += "+";
 			reward += "6001362-" + (((person.RMBCount < 1 ? 10 : 0) + person.rmb * person.rate) + "+6001339-" + count);
 
 		}
-		if (person.GoldCard > 0 && person.rmb >= 30)
+		if (person.GoldCard > 0 && person.rmb >= 0)
 		{
 			if (isreward && reward[reward.Length - 1] != '+')
 				reward += "+";
 			reward += ("6001350-" + person.GoldCard);
 		}
-		if (person.GemCard > 0 && person.rmb >= 60)
+		if (person.GemCard > 0 && person.rmb >= 0)
 		{
 			if (isreward && reward[reward.Length - 1] != '+')
 				reward += "+";
@@ -489,21 +490,21 @@ public class CCDK : MonoBehaviour {
 		float rate = 1.1f;
 		if (rmb > 0 && rmb < 100)
 			rate = 1.1f;
-		else if (rmb > 100 && rmb < 200)
+		else if (rmb >= 100 && rmb < 200)
 			rate = 1.2f;
-		else if (rmb > 200 && rmb < 500)
+		else if (rmb >= 200 && rmb < 500)
 			rate = 1.3f;
-		else if (rmb > 500 && rmb < 1000)
+		else if (rmb >= 500 && rmb < 1000)
 			rate = 1.5f;
-		else if (rmb > 1000 && rmb < 1500)
+		else if (rmb >= 1000 && rmb < 1500)
 			rate = 1.7f;
-		else if (rmb > 1500 && rmb < 2000)
+		else if (rmb >= 1500 && rmb < 2000)
 			rate = 1.8f;
-		else if (rmb > 2000 && rmb < 2500)
+		else if (rmb >= 2000 && rmb < 2500)
 			rate = 1.9f;
-		else if (rmb > 2500 && rmb < 3000)
+		else if (rmb >= 2500 && rmb < 3000)
 			rate = 2.0f;
-		else if (rmb > 3000 && rmb < 100000)
+		else if (rmb >= 3000)
 			rate = 2.07f+ (rmb-3000)/1000*0.07f;
 		if (person.GoldCard > 0)
 			person.rmb -= person.GoldCard * 30;
@@ -595,7 +596,7 @@ public class CCDK : MonoBehaviour {
 			rewardEnity.objectid = cdklist[i][1];
 			rewardEnity.itemid = cdklist[i][2];
 			rewardEnity.rewardcount = cdklist[i][3];
-			if (rewardEnity.rewardcount == "-1" && rewardEnity.objectid.Length > 5)
+			if (rewardEnity.rewardcount == "-1" && rewardEnity.objectid.Length > 5 && rewardEnity.itemid.Contains("-"))
 				text += rewardEnity.itemid.Split(new char[] { '-' })[1].Split(new char[] { '+' })[0] + rewardEnity.objectid + "+\n";
 			rewardEnity.endtime = cdklist[i][4];
 			string strcache = JsonUtility.ToJson(rewardEnity);
