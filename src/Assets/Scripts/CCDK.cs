@@ -21,8 +21,8 @@ public class CCDK : MonoBehaviour {
 	private int jobID;//玩家职业ID
 	private string jobMode;//玩家职业
 	private float initForce;//玩家初始动能
-	private List<Person> listnp;//NPC名单
-	Person npc = new Person();
+	private List<Person> records;//该玩家之前的充值记录
+	Person sample = new Person();
 	Person person = new Person();
 	/**
 	 * 创建CDK
@@ -66,16 +66,16 @@ public class CCDK : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		npc.QQAccount = "10000001";
-		npc.QQName = "示例昵称";
-		npc.GameName = "示例角色";
-		npc.ObjectID = "000000";
-		npc.rmb = 0;
+		sample.QQAccount = "10000001";
+		sample.QQName = "示例昵称";
+		sample.GameName = "示例角色";
+		sample.ObjectID = "000000";
+		sample.rmb = 0;
 
-		transform.Find("qqAccount").GetComponentInChildren<InputField>().text = npc.QQAccount;
-		transform.Find("qqNickname").GetComponentInChildren<InputField>().text = npc.QQName;
-		transform.Find("gameNickname").GetComponentInChildren<InputField>().text = npc.GameName;
-		transform.Find("gameID").GetComponentInChildren<InputField>().text = npc.ObjectID;
+		transform.Find("qqAccount").GetComponentInChildren<InputField>().text = sample.QQAccount;
+		transform.Find("qqNickname").GetComponentInChildren<InputField>().text = sample.QQName;
+		transform.Find("gameNickname").GetComponentInChildren<InputField>().text = sample.GameName;
+		transform.Find("gameID").GetComponentInChildren<InputField>().text = sample.ObjectID;
 		transform.Find("rmb").GetComponentInChildren<InputField>().text = "0";
 		transform.Find("SureCDK").GetComponent<Button>().onClick.AddListener(ReadXML);
 		transform.Find("AddCDK").GetComponent<Button>().onClick.AddListener(Create);
@@ -105,16 +105,16 @@ public class CCDK : MonoBehaviour {
 		int.TryParse(textgoldVip.text, out person.GoldCard);
 		int.TryParse(textgemVip.text, out person.GemCard);
 		person.content = string.IsNullOrEmpty(textLog.text) ? "无" : textLog.text;
-		listnp = QueryObjectID(person.ObjectID);
+		records = QueryObjectID(person.ObjectID);
 		string reward = string.Empty;
 		int rewardID = 6001482;
 		int oldvip = 0;
 
-		if (listnp != null && listnp.Count > 0)
+		if (records != null && records.Count > 0)
 		{
-			var login = listnp.OrderByDescending(t => t.RMBCount).ToList()[0];
-			oldvip = ++login.vip;
-			person.RMBCount =++ login.RMBCount; 
+			var latest = records.OrderByDescending(t => t.RMBCount).ToList()[0];
+			oldvip = ++latest.vip;
+			person.RMBCount =++ latest.RMBCount; 
 
 		}
 		int.TryParse(transform.Find("rmbRate").GetComponentInChildren<InputField>().text, out person.rate);
@@ -484,8 +484,8 @@ public class CCDK : MonoBehaviour {
 	int AddYB(Person person)
 	{
 		int rmb = person.rmb;
-		if (listnp != null)
-			rmb += listnp.Sum(t => t.rmb);
+		if (records != null)
+			rmb += records.Sum(t => t.rmb);
 
 		float rate = 1.1f;
 		if (rmb > 0 && rmb < 100)
@@ -512,8 +512,8 @@ public class CCDK : MonoBehaviour {
 			person.rmb -= person.GemCard * 60;
 		int count = (int)(rmb * 5000 * rate / 10000.0f) + 1;
 		int vipscore = person.vipscore;
-		if (listnp != null)
-			vipscore += listnp.Sum(t => t.vipscore);
+		if (records != null)
+			vipscore += records.Sum(t => t.vipscore);
 		CalculationVIP(vipscore, ref person.vip);
 		return count;
 	}
