@@ -168,7 +168,7 @@ public class CCDK : MonoBehaviour {
 		HelloBmob.manager.ShowRollTip("增加成功");
 	}
 
-	/*生成XML*///生成XML
+	//生成XML
 	void AddNode(Person person, XmlDocument xmlDoc, XmlElement elmNew)
 	{
 		//账号
@@ -599,8 +599,7 @@ public class CCDK : MonoBehaviour {
 			if (rewardEnity.rewardcount == "-1" && rewardEnity.objectid.Length > 5 && rewardEnity.itemid.Contains("-"))
 				text += rewardEnity.itemid.Split(new char[] { '-' })[1].Split(new char[] { '+' })[0] + rewardEnity.objectid + "+\n";
 			rewardEnity.endtime = cdklist[i][4];
-			string strcache = JsonUtility.ToJson(rewardEnity);
-			json += EncryptionCode.Encrypt(strcache);
+			json += EncryptionCode.Encrypt(JsonUtility.ToJson(rewardEnity));
 			if (i + 1 < cdklist.Count)
 				json += "#######";
 		}
