@@ -221,6 +221,11 @@ public class PanelTests : IDisposable
 		AddCDK("123456", "0");
 		Assert.Equal("", Records()[2].Element("Reward").Value);
 		Assert.Equal(3, Uploaded().Length);
+
+		//没有升级时，金卡也要用 + 接在元宝之后
+		Field("goldVip").text = "1";
+		AddCDK("123456", "30");
+		Assert.Equal("6001362-0+6001339-151+6001350-1", Records()[3].Element("Reward").Value);
 	}
 
 	[Theory]

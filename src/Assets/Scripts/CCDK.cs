@@ -142,13 +142,13 @@ public class CCDK : MonoBehaviour {
 		}
 		if (person.GoldCard > 0 && person.rmb >= 0)
 		{
-			if (isreward && reward[reward.Length - 1] != '+')
+			if (reward.Length > 0 && reward[reward.Length - 1] != '+')
 				reward += "+";
 			reward += ("6001350-" + person.GoldCard);
 		}
 		if (person.GemCard > 0 && person.rmb >= 0)
 		{
-			if (isreward && reward[reward.Length - 1] != '+')
+			if (reward.Length > 0 && reward[reward.Length - 1] != '+')
 				reward += "+";
 			reward += ("6001351-" + person.GemCard);
 		}
